@@ -370,10 +370,10 @@ public class HandDecorationPanel: BasePanel
 	}
 	
 	/// <summary>
-	/// Clears ring textures on fingers 0 to 3 only.
+	/// Clears ring textures on all five fingers.
 	/// </summary>
 	public void RemoveRings(){
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < 5; i++)
 		{
 			fingerContainer[i].mainTexture = null;
 		}

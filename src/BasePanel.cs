@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The base of every panel.
+/// </summary>
+public class BasePanel : MonoBehaviour
+{
+}
