@@ -137,7 +137,7 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		public Transform transform;
-		public bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 
 		public GameObject(string name)
 		{
