@@ -18,6 +18,15 @@ namespace UnityEngine
 			GameObject go = original as GameObject;
 			if (go == null)
 				return (Object)original.MemberwiseClone();
+			GameObject copy = Copy(go);
+			if (copy.activeInHierarchy)
+				copy.Activate();
+			return copy;
+		}
+
+		/// <summary>The copy of a tree, not yet awake: Instantiate activates it once, as a whole.</summary>
+		static GameObject Copy(GameObject go)
+		{
 			GameObject copy = new GameObject(go.name);
 			copy.activeSelf = go.activeSelf;
 			foreach (Component c in go.components)
@@ -29,10 +38,8 @@ namespace UnityEngine
 				copy.components.Add(clone);
 			}
 			copy.transform.localScale = go.transform.localScale;
-			foreach (Transform child in go.transform.children.ToList())
-				((GameObject)Instantiate(child.gameObject)).transform.parent = copy.transform;
-			if (copy.activeInHierarchy)
-				copy.Activate();
+			foreach (Transform child in go.transform.children)
+				Copy(child.gameObject).transform.parent = copy.transform;
 			return copy;
 		}
 
@@ -48,10 +55,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Component
 		{
-			foreach (GameObject go in Engine.objects)
-				if (go.activeInHierarchy && go.GetComponent<T>() != null)
-					return go.GetComponent<T>();
-			return null;
+			return Engine.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
 		}
 	}
 
