@@ -96,7 +96,7 @@ public class Scene
 		finger.nailPanelTexture = Add<UITexture> (deco.paintNailPanel.gameObject, "Canvas");
 		finger.Pattren = Add<UITexture> (deco.paintNailPanel.gameObject, "Pattern");
 		finger.screenTextures = new[] { finger.Pattren };
-		MobilePaint paint = deco.nailPainter = gm.mobilePaint = Add<MobilePaint> (f, "MobilePaint");
+		MobilePaint paint = deco.nailPainter = Add<MobilePaint> (f, "MobilePaint");
 		paint.canvas = finger.nailPanelTexture;
 		finger.mobilepaint = paint.gameObject;
 		finger.panningObject = Hide (Add (f, "Panning"));
@@ -122,12 +122,14 @@ public class Scene
 		WatchVideoPopUp popup = Panel<WatchVideoPopUp> ("WatchVideo");
 		popup.itemText = Add<UILabel> (popup.gameObject, "Text");
 		popup.itemSprite = Add<UISprite> (popup.gameObject, "Sprite");
-		popup.handDecorationPanel = deco;
 		Button (popup.gameObject, "Watch", popup.OnWatchButtonClicked);
 		Button (popup.gameObject, "Close", popup.OnCloseButtonClicked);
 		// One panel a GameState, in its order; the panels that have no script only close.
 		nav.panels = new[] { menu.gameObject, wash.gameObject, d, Popup ("Store", nav), privacy.gameObject,
 			Popup ("DailyBonus", nav), Popup ("RateUs", nav), popup.gameObject };
+		// The panels are prefabs: they leave the scene, and the controller shows copies of them.
+		foreach (GameObject panel in nav.panels)
+			panel.transform.parent = null;
 
 		root.SetActive (true);
 		Engine.Step (0);

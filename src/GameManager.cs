@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
 	public Dictionary<string, Item> backgroundsDictionary = Items ("Background", 3, 1);
 
 	public Color[] nailPolishColors = PolishColors ();
-	public unitycoder_MobilePaint.MobilePaint mobilePaint;
+	unitycoder_MobilePaint.MobilePaint mobilePaint { get { return FindObjectOfType<HandDecorationPanel> ().nailPainter; } }
 	public string moreAppsUrl;
 
 	public int washingTableSequence;

@@ -11,10 +11,12 @@ public class GameNavigationController : MonoBehaviour
 	public static GameNavigationController Instance;
 
 	/// <summary>
-	/// One panel object for each GameState, in the enumeration's order.
+	/// One panel prefab for each GameState, in the enumeration's order. Each push shows a fresh
+	/// copy beside this object, so the panel starts anew; a pop destroys it.
 	/// </summary>
 	public GameObject[] panels;
 	Stack<GameState> states = new Stack<GameState>();
+	Stack<GameObject> shown = new Stack<GameObject>();
 
 	void Awake()
 	{
@@ -30,16 +32,18 @@ public class GameNavigationController : MonoBehaviour
 	{
 		if(states.Count > 0)
 		{
-			panels[(int)states.Peek()].SetActive(false);
+			shown.Peek().SetActive(false);
 		}
 		states.Push (state);
-		panels[(int)state].SetActive(true);
+		shown.Push (NGUITools.AddChild (transform.parent.gameObject, panels[(int)state]));
+		shown.Peek().SetActive(true);
 	}
 
 	public void PopMenu()
 	{
-		panels[(int)states.Pop()].SetActive(false);
-		panels[(int)states.Peek()].SetActive(true);
+		states.Pop();
+		DestroyImmediate (shown.Pop());
+		shown.Peek().SetActive(true);
 	}
 
 	public void PopMenuToState(GameState state)
@@ -48,5 +52,9 @@ public class GameNavigationController : MonoBehaviour
 		{
 			PopMenu ();
 		}
+		// The state is entered anew, so its panel starts from the beginning.
+		states.Pop ();
+		DestroyImmediate (shown.Pop ());
+		PushPanel (state);
 	}
 }

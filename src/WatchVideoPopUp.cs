@@ -7,7 +7,6 @@ public class WatchVideoPopUp : BasePanel
 {
 	public UILabel itemText;
 	public UISprite itemSprite;
-	public HandDecorationPanel handDecorationPanel;
 
 	void OnEnable()
 	{
@@ -27,7 +26,7 @@ public class WatchVideoPopUp : BasePanel
 	{
 		Singleton<InAppPurchases>.Instance.itemToUnlock.isLocked = false;
 		GameNavigationController.Instance.PopMenu ();
-		handDecorationPanel.InitializeItems ();
+		FindObjectOfType<HandDecorationPanel> ().InitializeItems ();
 	}
 
 	public void OnCloseButtonClicked()

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -12,22 +13,32 @@ namespace UnityEngine
 	{
 		public string name;
 
-		/// <summary>A Texture gives a copy; a GameObject a copy of itself with its components and children.</summary>
+		/// <summary>
+		/// A Texture gives a copy; a GameObject a copy of itself with its components and children, whose
+		/// references to anything in the tree, buttons' handlers too, point into the copy.
+		/// </summary>
 		public static Object Instantiate(Object original)
 		{
 			GameObject go = original as GameObject;
 			if (go == null)
 				return (Object)original.MemberwiseClone();
-			GameObject copy = Copy(go);
+			Dictionary<object, object> copies = new Dictionary<object, object>();
+			GameObject copy = Copy(go, copies);
+			foreach (Component c in copies.Values.OfType<Component>().ToList())
+				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(c, Remap(f.GetValue(c), copies));
 			if (copy.activeInHierarchy)
 				copy.Activate();
 			return copy;
 		}
 
 		/// <summary>The copy of a tree, not yet awake: Instantiate activates it once, as a whole.</summary>
-		static GameObject Copy(GameObject go)
+		static GameObject Copy(GameObject go, Dictionary<object, object> copies)
 		{
 			GameObject copy = new GameObject(go.name);
+			copies[go] = copy;
+			copies[go.transform] = copy.transform;
 			copy.activeSelf = go.activeSelf;
 			foreach (Component c in go.components)
 			{
@@ -36,10 +47,36 @@ namespace UnityEngine
 				if (clone is MonoBehaviour m)
 					m.awoken = m.started = false;
 				copy.components.Add(clone);
+				copies[c] = clone;
 			}
 			copy.transform.localScale = go.transform.localScale;
 			foreach (Transform child in go.transform.children)
-				Copy(child.gameObject).transform.parent = copy.transform;
+				Copy(child.gameObject, copies).transform.parent = copy.transform;
+			return copy;
+		}
+
+		/// <summary>The copy of a value: arrays and the variables that a handler captured are copied through.</summary>
+		static object Remap(object value, Dictionary<object, object> copies)
+		{
+			object copy;
+			if (value == null)
+				return null;
+			if (copies.TryGetValue(value, out copy))
+				return copy;
+			Delegate handler = value as Delegate;
+			if (handler != null && handler.Target != null)
+				return Delegate.CreateDelegate(handler.GetType(), Remap(handler.Target, copies), handler.Method);
+			Object[] array = value as Object[];
+			if (array == null && !value.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
+				return value;
+			copy = array != null ? array.Clone() : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+			copies[value] = copy;
+			if (array != null)
+				for (int i = 0; i < array.Length; i++)
+					((Object[])copy)[i] = (Object)Remap(array[i], copies);
+			else
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(copy, Remap(f.GetValue(value), copies));
 			return copy;
 		}
 

@@ -31,7 +31,7 @@ public class GameTests
 			scene.Run ("tap " + path);
 	}
 
-	bool Shown(string path) { return scene.Find (path).activeInHierarchy; }
+	bool Shown(string path) { GameObject go = scene.Find (path); return go != null && go.activeInHierarchy; }
 	T Get<T>(string path) where T : Component { return scene.Find (path).GetComponent<T> (); }
 	string TextureName(string path) { Texture t = Get<UITexture> (path).mainTexture; return t == null ? null : t.name; }
 
@@ -138,7 +138,7 @@ public class GameTests
 		Assert.Equal ("Nail2", canvas.name);
 		Assert.NotSame (Get<UITexture> (H + "/Nail2/Polish").mainTexture, canvas);
 
-		MobilePaint paint = gm.mobilePaint;
+		MobilePaint paint = Get<MobilePaint> (F + "/MobilePaint");
 		Tap (F + "/Tab0", F + "/Polish/5");
 		Assert.Equal (gm.nailPolishColors[5], paint.paintColor);
 		Assert.Equal (55, paint.brushSize);
@@ -252,7 +252,7 @@ public class GameTests
 	public void FinishingShowsThePhotoThenReplayAndHome()
 	{
 		WashThenDecorate ();
-		Tap (H + "/Nail0", F + "/ApplyAll", H + "/Menu/Next");
+		Tap (H + "/Nail2", F + "/ApplyAll", H + "/Menu/Next");
 		Assert.False (Shown (H + "/Menu"));
 		Assert.True (Shown ("HandDecoration/Photo"));
 		Assert.Contains ("Particles play: Shine", log.ToString ());
@@ -263,7 +263,13 @@ public class GameTests
 		Tap ("HandDecoration/Photo/Replay");
 		Assert.True (Shown ("HandWash"));
 		Assert.False (Shown ("HandDecoration"));
-		Tap ("HandWash/Next", "HandDecoration/Photo/Home");
+		Assert.True (Get<UIButton> ("HandWash/Table0").isEnabled);
+		Assert.False (Shown ("HandWash/Next"));
+		WashThenDecorate ();
+		Assert.True (Shown (H + "/Menu"));
+		Assert.False (Shown ("HandDecoration/Photo"));
+		Assert.Equal ("Nail0", TextureName (H + "/Nail0/Polish"));
+		Tap (H + "/Nail0", F + "/ApplyAll", H + "/Menu/Next", "HandDecoration/Photo/Home");
 		Assert.True (Shown ("MainMenu"));
 		Assert.False (Shown ("HandDecoration"));
 	}
