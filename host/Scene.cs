@@ -127,9 +127,6 @@ public class Scene
 		// One panel a GameState, in its order; the panels that have no script only close.
 		nav.panels = new[] { menu.gameObject, wash.gameObject, d, Popup ("Store", nav), privacy.gameObject,
 			Popup ("DailyBonus", nav), Popup ("RateUs", nav), popup.gameObject };
-		// The panels are prefabs: they leave the scene, and the controller shows copies of them.
-		foreach (GameObject panel in nav.panels)
-			panel.transform.parent = null;
 
 		root.SetActive (true);
 		Engine.Step (0);
@@ -153,14 +150,17 @@ public class Scene
 		return go;
 	}
 
-	T Panel<T>(string name) where T : Component
+	/// <summary>
+	/// A panel prefab: it stays out of the scene, and the controller shows copies of it.
+	/// </summary>
+	static T Panel<T>(string name) where T : Component
 	{
-		return Hide (Add (root, name)).AddComponent<T> ();
+		return Hide (new GameObject (name)).AddComponent<T> ();
 	}
 
-	GameObject Popup(string name, GameNavigationController nav)
+	static GameObject Popup(string name, GameNavigationController nav)
 	{
-		GameObject panel = Hide (Add (root, name));
+		GameObject panel = Hide (new GameObject (name));
 		Button (panel, "Close", nav.PopMenu);
 		return panel;
 	}
