@@ -18,7 +18,7 @@ public class HandDecorationPanel: BasePanel
 	public GameObject guid;
 	
 	private int fingerNumber;
-	int i;
+	int selectedTab;
 	string tempitemName, tempParentName;
 	
 	public GameObject nailsGuid;
@@ -118,19 +118,19 @@ public class HandDecorationPanel: BasePanel
 	}
 	
 	/// <summary>
-	/// The tab index is kept in i, and OnItemClicked uses it to decide which dictionary an item
-	/// name belongs to. The index must be 0 to 3, because only four sub scroll views exist.
+	/// The tab index is kept in selectedTab, and OnItemClicked uses it to decide which dictionary an
+	/// item name belongs to. The index must be 0 to 3, because only four sub scroll views exist.
 	/// </summary>
 	public void TableItemListner (string name)
 	{
 		if(!ChartboostSDK.Chartboost.isImpressionVisible())
 		{
-			i = int.Parse(name);
-			SubScrollViews[i].SetActive(true);
+			selectedTab = int.Parse(name);
+			SubScrollViews[selectedTab].SetActive(true);
 			
 			for(int j=0;j<4;j++)
 			{
-				if(j != i)
+				if(j != selectedTab)
 					SubScrollViews[j].SetActive(false);
 			}
 		}
@@ -145,7 +145,7 @@ public class HandDecorationPanel: BasePanel
 	{
 		if(!ChartboostSDK.Chartboost.isImpressionVisible())
 		{
-			if(i == 0)
+			if(selectedTab == 0)
 			{
 				if(!Singleton<GameManager>.Instance.nailsDictionary[itemName].isLocked)
 				{
@@ -170,7 +170,7 @@ public class HandDecorationPanel: BasePanel
 					GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
 				}
 			}
-			else if(i == 2)
+			else if(selectedTab == 2)
 			{
 				if(!Singleton<GameManager>.Instance.RingsDictionary[itemName].isLocked)
 				{
@@ -190,14 +190,14 @@ public class HandDecorationPanel: BasePanel
 			}
 			else
 			{
-				if(i == 1)
+				if(selectedTab == 1)
 				{
 					if(!Singleton<GameManager>.Instance.skinShadesDictionary[itemName].isLocked)
 					{
-						screenTextures[i].mainTexture  = Resources.Load<Texture> (parentName +"/"+ itemName);
+						screenTextures[selectedTab].mainTexture  = Resources.Load<Texture> (parentName +"/"+ itemName);
 						// IsolatedFingerPanel loads "Fingers/" plus this name, so each skin needs
 						// a finger texture with the same name.
-						Singleton<GameManager>.Instance.handimagename = screenTextures[i].mainTexture.name;
+						Singleton<GameManager>.Instance.handimagename = screenTextures[selectedTab].mainTexture.name;
 					}
 					else
 					{
@@ -207,7 +207,7 @@ public class HandDecorationPanel: BasePanel
 						GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
 					}
 				}
-				if(i == 3)
+				if(selectedTab == 3)
 				{
 					if(!Singleton<GameManager>.Instance.backgroundsDictionary[itemName].isLocked)
 					{

@@ -9,7 +9,7 @@ public class IsolatedFingerPanel : BasePanel
 	public GameObject[] SubScrollViews;
 	public UITexture fingerTexture;
 	public UITexture[] screenTextures;
-	int i;
+	int selectedTab;
 
 	public GameObject gem;
 	GameObject gemCreated;
@@ -100,24 +100,24 @@ public class IsolatedFingerPanel : BasePanel
 	/// </summary>
 	public void TableItemListner (string name)
 	{
-		i = int.Parse (name);
-		if(i == 0 || i == 1)
+		selectedTab = int.Parse (name);
+		if(selectedTab == 0 || selectedTab == 1)
 		{
 			mobilepaint.SetActive (true);
 			panningObject.SetActive (false);
 		}
-		else if(i ==  2)
+		else if(selectedTab ==  2)
 		{
 			mobilepaint.SetActive (false);
 			panningObject.SetActive (true);
 		}
-		else if(i ==  3)
+		else if(selectedTab ==  3)
 		{
 			mobilepaint.SetActive (false);
 			panningObject.SetActive (false);
 		}
 		
-		if(i == 0)
+		if(selectedTab == 0)
 		{
 			Singleton<GameManager>.Instance.SetNailPolishColor(0);
 			SubScrollViews [0].SetActive (true);
@@ -127,7 +127,7 @@ public class IsolatedFingerPanel : BasePanel
 			// Polish uses a wide brush, and the reversed grid uses a fine one of size 20.
 			Singleton<GameManager>.Instance.SetBrushSize(55);
 		}
-		else if(i == 1)
+		else if(selectedTab == 1)
 		{
 			Singleton<GameManager>.Instance.SetNailPolishColor(31);
 			SubScrollViews [0].SetActive (false);
@@ -136,14 +136,14 @@ public class IsolatedFingerPanel : BasePanel
 			SubScrollViews [3].SetActive (true);
 			Singleton<GameManager>.Instance.SetBrushSize(20);
 		}
-		else if(i == 2)
+		else if(selectedTab == 2)
 		{
 			SubScrollViews [0].SetActive (false);
 			SubScrollViews [1].SetActive (true);
 			SubScrollViews [2].SetActive (false);
 			SubScrollViews [3].SetActive (false);
 		}
-		else if(i == 3)
+		else if(selectedTab == 3)
 		{
 			SubScrollViews [0].SetActive (false);
 			SubScrollViews [1].SetActive (false);
@@ -158,7 +158,7 @@ public class IsolatedFingerPanel : BasePanel
 	public void OnItemClicked(UISprite itemClicked , string parentName)
 	{
 		string tempName = itemClicked.gameObject.name;
-		if(i == 0)
+		if(selectedTab == 0)
 		{
 			if(!Singleton<GameManager>.Instance.nailcolorDictionary[tempName].isLocked)
 			{
@@ -177,7 +177,7 @@ public class IsolatedFingerPanel : BasePanel
 				GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
 			}
 		}
-		else if(i == 1)
+		else if(selectedTab == 1)
 		{
 			if(!Singleton<GameManager>.Instance.nailcolorDictionary[tempName].isLocked)
 			{
@@ -196,7 +196,7 @@ public class IsolatedFingerPanel : BasePanel
 				GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
 			}
 		}
-		else if(i == 2)
+		else if(selectedTab == 2)
 		{
 			if(!Singleton<GameManager>.Instance.gemsDictionary[tempName].isLocked)
 			{
@@ -223,7 +223,7 @@ public class IsolatedFingerPanel : BasePanel
 				GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopUp);
 			}
 		}
-		else if(i == 3)
+		else if(selectedTab == 3)
 		{
 			if(!Singleton<GameManager>.Instance.pattrenDictionary[tempName].isLocked)
 			{
