@@ -19,7 +19,7 @@ public class HandDecorationPanel: BasePanel
 	
 	private int fingerNumber;
 	int selectedTab;
-	string tempitemName, tempParentName;
+	string ringItemName, ringParentName;
 	
 	public GameObject nailsGuid;
 	public GameObject isolatedFingerScene,CompletePanelThings;
@@ -177,8 +177,8 @@ public class HandDecorationPanel: BasePanel
 					// A ring is not placed yet. The guide appears and the choice is stored until
 					// FingerListner learns which finger was tapped.
 					guid.SetActive(true);
-					tempitemName = itemName;
-					tempParentName = parentName;
+					ringItemName = itemName;
+					ringParentName = parentName;
 				}
 				else
 				{
@@ -235,7 +235,7 @@ public class HandDecorationPanel: BasePanel
 		guid.SetActive(false);
 		fingerNumber = int.Parse(fingerName);
 		
-		fingerContainer[fingerNumber].mainTexture = Resources.Load<Texture> ( tempParentName +"/"+ tempitemName);
+		fingerContainer[fingerNumber].mainTexture = Resources.Load<Texture> ( ringParentName +"/"+ ringItemName);
 	}
 	
 	public void SetNailNumber(string nailNumber)
