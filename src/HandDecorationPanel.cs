@@ -333,12 +333,11 @@ public class HandDecorationPanel: BasePanel
 				}
 				if(Singleton<GameManager>.Instance.decoratedGems!=null)
 				{
-					Transform parent = gemParent[i].transform;
 					// Existing gems on each nail are replaced, not added to.
-					NGUITools.DestroyChildren (parent.transform);
+					NGUITools.DestroyChildren (gemParent[i].transform);
 
 					// Each nail gets its own clone with the fixed name "GemContainer".
-					GameObject newObj = NGUITools.AddChild(gemParent[i],Singleton<GameManager>.Instance.decoratedGems.gameObject) as GameObject;
+					GameObject newObj = NGUITools.AddChild(gemParent[i],Singleton<GameManager>.Instance.decoratedGems.gameObject);
 					newObj.name = "GemContainer";
 					if( i == 0)
 					{

@@ -206,7 +206,7 @@ public class IsolatedFingerPanel : BasePanel
 				// the click does nothing.
 				if(gemContainerParent.transform.childCount>0)
 				{
-					gemCreated = NGUITools.AddChild(gemContainerParent.transform.GetChild(0).gameObject,gem) as GameObject;
+					gemCreated = NGUITools.AddChild(gemContainerParent.transform.GetChild(0).gameObject,gem);
 					gemCreated.SetActive(true);
 					gemCreated.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>(parentName +"/"+ tempName);
 					
