@@ -48,13 +48,14 @@ public class GameNavigationController : MonoBehaviour
 
 	public void PopMenuToState(GameState state)
 	{
-		while(states.Peek() != state)
+		// The panels above are closed without being shown again, and the state is entered anew, so
+		// its panel starts from the beginning.
+		GameState closed;
+		do
 		{
-			PopMenu ();
-		}
-		// The state is entered anew, so its panel starts from the beginning.
-		states.Pop ();
-		DestroyImmediate (shown.Pop ());
+			closed = states.Pop ();
+			DestroyImmediate (shown.Pop ());
+		} while(closed != state);
 		PushPanel (state);
 	}
 }
